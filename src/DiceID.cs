@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DiceID : MonoBehaviour {
+
+    /// <summary>
+    /// Face value this die reports.
+    /// </summary>
+    public int diceIDValue;
+}
