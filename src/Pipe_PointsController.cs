@@ -329,7 +329,7 @@ public class Pipe_PointsController : MonoBehaviour
 
 		// The tray added is chosen by the current turn, not by the player argument. The two agree
 		// only when they are called with the current player.
-		if (GamePlayManager_Backgammon_Script.GetCurrentPlayerTurn() == AppController_BackGammon.PlayerTurn.Player1)
+		if (GamePlayManager_Backgammon_Script.GetCurrentPlayerTurn() == AppController_BackGammon.PlayerTurn.PLAYER_1)
 		{
 			checkerCount += player1BearOffBoard.transform.childCount;
 		}
@@ -421,7 +421,7 @@ public class Pipe_PointsController : MonoBehaviour
 
 	private List<GameObject> getHomeBoardPipes(AppController_BackGammon.PlayerTurn player)
 	{
-		if (player == AppController_BackGammon.PlayerTurn.Player1)
+		if (player == AppController_BackGammon.PlayerTurn.PLAYER_1)
 		{
 			return homeBoardPipes_player1;
 		}
@@ -443,14 +443,14 @@ public class Pipe_PointsController : MonoBehaviour
 				// Any top checker not tagged PLAYER_1 counts for every turn other than Player1.
 				if (ponitPipe.GetTopChecker().tag == "PLAYER_1")
 				{
-					if (playerTurn == AppController_BackGammon.PlayerTurn.Player1)
+					if (playerTurn == AppController_BackGammon.PlayerTurn.PLAYER_1)
 					{
 						listAllPipswithChcker.Add(pipe);
 					}
 				}
 				else
 				{
-					if (playerTurn != AppController_BackGammon.PlayerTurn.Player1)
+					if (playerTurn != AppController_BackGammon.PlayerTurn.PLAYER_1)
 					{
 						listAllPipswithChcker.Add(pipe);
 					}

@@ -20,7 +20,7 @@ public class RollTheDice_Controller : MonoBehaviour {
 		
 		// In single mode the roll starts by itself after one second, but it only happens if
 		// service_ON_forDice has already been called by then.
-		if (AppController_BackGammon.gamePlayMode == AppController_BackGammon.RollDice_Style.Single) {
+		if (AppController_BackGammon.gamePlayMode == AppController_BackGammon.PlayMode.AI) {
 			Invoke ("RollThe_Dice", 1.0f);
 		}
 

@@ -55,7 +55,7 @@ public class UIGamePlay_Controller : MonoBehaviour {
 	void ApplyStringPlayerNameToShowInGameMenu()
 	{
 
-		if (AppController_BackGammon.gamePlayMode == AppController_BackGammon.RollDice_Style.Single) {
+		if (AppController_BackGammon.gamePlayMode == AppController_BackGammon.PlayMode.AI) {
 
 			Player1Text.text = "Me";
 			Player2Text.text = "CPU";
