@@ -89,6 +89,7 @@ public class RollTheDice_Controller : MonoBehaviour {
 	{
 		GetComponent<Animator> ().enabled = false;
 		rollDiceBtn.SetActive (false);
+		service_OFF_forDice ();
 
 		// The upper bound is exclusive, so each value is 1 to 6. Its sprite is at value minus one,
 		// so allDiceNumbers needs six entries.
