@@ -318,7 +318,7 @@ public class Pipe_PointsController : MonoBehaviour
 				else
 				{
 
-					if ("AI" == player.ToString())
+					if ("AI" == player.ToString() && pointPipe.GetTopChecker().tag != "PLAYER_1")
 					{
 						checkerCount = checkerCount + pointPipe.GetCheckersStackCount();
 
