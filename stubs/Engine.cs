@@ -277,7 +277,7 @@ namespace UnityEngine
     public class AudioClip : Object { }
 
     /// <summary>
-    /// Silent: Play only records that the clip was started.
+    /// Silent: Play does nothing.
     /// </summary>
     public class AudioSource : Behaviour
     {
