@@ -34,11 +34,11 @@ public class DataManager {
 
                     case AppController_BackGammon.CheckerOrientation.ClockWise:
                         // The LEFT layout mirrors RIGHT: each index becomes 23 minus it, e.g. 0
-                        // becomes 23 and 11 becomes 12, with the quantities reordered to match.
-                        checksInstQty = new int[] { 5, 2, 5, 3 };
+                        // becomes 23 and 11 becomes 12, with the same quantities.
+                        checksInstQty = new int[] { 2, 5, 3, 5 };
 
-                        Player1_Points = new int[] { 23/*point number :01*/, 12, 06, 04};
-                        Player2_Points = new int[] { 00/*point number :24*/, 11, 17, 19 };
+                        Player1_Points = new int[] { 23/*point number :01*/, 12, 07, 05};
+                        Player2_Points = new int[] { 00/*point number :24*/, 11, 16, 18 };
                         break;
 
 

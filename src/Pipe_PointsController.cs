@@ -79,13 +79,13 @@ public class Pipe_PointsController : MonoBehaviour
 
         }
 
-        // -1 is mapped to player2BearOffBoard and 24 to player1BearOffBoard by index side, not by
-        // the checker's tag. The count is taken for the current turn, not for the checker's owner.
+        // Either end gives the tray of the checker's owner, by its tag. The count is taken for the
+        // current turn, not for the checker's owner.
         if (destPipeNumber == -1)//bearoff postion
         {
             if (getCheckerCount_OnHomeBoardPipes(GamePlayManager_Backgammon_Script.GetCurrentPlayerTurn()) == 15)
             {
-                return player2BearOffBoard;
+                return checker.tag == "PLAYER_1" ? player1BearOffBoard : player2BearOffBoard;
             }
             else
             {
@@ -96,7 +96,7 @@ public class Pipe_PointsController : MonoBehaviour
         {
             if (getCheckerCount_OnHomeBoardPipes(GamePlayManager_Backgammon_Script.GetCurrentPlayerTurn()) == 15)
             {
-                return player1BearOffBoard;
+                return checker.tag == "PLAYER_1" ? player1BearOffBoard : player2BearOffBoard;
             }
             else
             {
@@ -160,11 +160,11 @@ public class Pipe_PointsController : MonoBehaviour
 
       
 
-        // Every overshoot was already set to -1, so player2BearOffBoard is returned for both
-        // directions and the > 23 branch below is never reached.
+        // Every overshoot was already set to -1, so the tray is the checker owner's and the > 23
+        // branch below is never reached.
         if (destPipeNumber < 0)
         {
-            return player2BearOffBoard;
+            return checker.tag == "PLAYER_1" ? player1BearOffBoard : player2BearOffBoard;
         }
         if (destPipeNumber > 23)
         {
