@@ -113,6 +113,10 @@ public class GamePlayManager_Backgammon : MonoBehaviour {
 
         checkerControllerScript.HighLight_MoveableChecker(Current_Player_Turn, CurrentTurn_PlayerDiceNumbers);
         ShowCurrentPlayer_Turn(Current_Player_Turn);
+
+        // Each roll counts once for the player whose turn it is.
+        PlayerPreManager.PlayerDiceRollKey = GetCurrentPlayerTurn() + AppController_BackGammon.gamePlayMode.ToString() + "DR";
+        PlayerPreManager.SetPlayerDiceRollCounter(PlayerPreManager.GetPlayerDiceRollCounter(PlayerPreManager.PlayerDiceRollKey) + 1);
     }
 
     public void Turn_Switch() {
@@ -158,12 +162,6 @@ public class GamePlayManager_Backgammon : MonoBehaviour {
             Player2TurnShow_Obj.transform.GetChild(1).gameObject.SetActive(true);
             Player1TurnShow_Obj.transform.GetChild(1).gameObject.SetActive(false);
         }
-
-        // Every call counts one dice roll for the shown player, so calling this twice in a turn
-        // counts twice.
-        PlayerPreManager.PlayerDiceRollKey = GetCurrentPlayerTurn() + AppController_BackGammon.gamePlayMode.ToString() + "DR";
-        PlayerPreManager.SetPlayerDiceRollCounter(PlayerPreManager.GetPlayerDiceRollCounter(PlayerPreManager.PlayerDiceRollKey) + 1);
-
     }
 
     #endregion

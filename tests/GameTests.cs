@@ -166,6 +166,9 @@ public class GameTests {
         MoveAny();
         Assert.Contains("turn PLAYER_2, dice 1 1\n", Scenes.Show());
         Assert.NotNull(GameObject.Find("RollDice"));
+        Do("click RollDice");
+        Do("wait 1");
+        Assert.Equal(1, PlayerPreManager.GetPlayerDiceRollCounter("PLAYER_2MULTI_PLAYERDR"));
     }
 
     [Fact]
