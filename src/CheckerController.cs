@@ -148,6 +148,7 @@ public class CheckerController : MonoBehaviour {
         {
             dummyList.Add(GetAll_KilledChecker(Player)[0]);
         }
+        topCheckersList_forCurrentPlayer = dummyList;
         
         return dummyList;
     }

@@ -374,9 +374,8 @@ public class Pipe_PointsController : MonoBehaviour
 		{
 			diceNosCombintation = RollTheDice_ControllerScript.getDiceNumber_Combination(Pr_DiceNosCombination);
 		}
-		// The raw dice array is passed here, not the combination computed above. When the input is
-		// null, the foreach in the callee will throw.
-		destinationPipes = GetListOf_PlaceableDestinationPipes_WRT_DiceCombination(CurrentPipe, Pr_DiceNosCombination, Pr_CurrentChecker);
+		// With no dice rolled the combination stays four zeros, which the callee skips.
+		destinationPipes = GetListOf_PlaceableDestinationPipes_WRT_DiceCombination(CurrentPipe, diceNosCombintation, Pr_CurrentChecker);
 
         HighLightActivate_Points(destinationPipes);
 
