@@ -20,8 +20,9 @@ public class GameTests {
     /// <summary>
     /// A fresh game scene with no statistics; seed 3 gives an opening roll of 6-2.
     /// </summary>
-    static void NewGame(AppController_BackGammon.PlayMode mode, int seed = 3) {
+    static void NewGame(AppController_BackGammon.PlayMode mode, int seed = 3, AppController_BackGammon.CheckerOrientation direction = AppController_BackGammon.CheckerOrientation.AntiClockWise) {
         AppController_BackGammon.gamePlayMode = mode;
+        AppController_BackGammon.boardDirection = direction;
         PlayerPrefs.DeleteAll();
         UnityEngine.Random.InitState(seed);
         Scenes.Register();
@@ -129,12 +130,7 @@ public class GameTests {
 
     [Fact]
     public void TheLeftBoardMirrorsTheStartingPoints() {
-        AppController_BackGammon.boardDirection = AppController_BackGammon.CheckerOrientation.ClockWise;
-        try {
-            NewGame(MULTI);
-        } finally {
-            AppController_BackGammon.boardDirection = AppController_BackGammon.CheckerOrientation.AntiClockWise;
-        }
+        NewGame(MULTI, 3, AppController_BackGammon.CheckerOrientation.ClockWise);
         Assert.Matches(@"Point_0: 2 PLAYER_2.*\nPoint_5: 5 PLAYER_1.*\nPoint_7: 3 PLAYER_1.*\nPoint_11: 5 PLAYER_2.*\nPoint_12: 5 PLAYER_1.*\nPoint_16: 3 PLAYER_2.*\nPoint_18: 5 PLAYER_2.*\nPoint_23: 2 PLAYER_1.*\nhighlighted: \n", Scenes.Show());
     }
 
@@ -251,24 +247,19 @@ public class GameTests {
 
         // On the left board player 1 bears off below point 0, into its own tray all the same; its
         // home board there is points 0-5, as that board's scene lists it.
-        AppController_BackGammon.boardDirection = AppController_BackGammon.CheckerOrientation.ClockWise;
-        try {
-            NewGame(MULTI);
-            Pipe_PointsController pipes = GameObject.Find("PipeController").GetComponent<Pipe_PointsController>();
-            pipes.homeBoardPipes_player1 = new List<GameObject>(pipes.all_Pipes).GetRange(0, 6);
-            Lay("Point_12", "BearOff_Player1", 5);
-            Lay("Point_7", "BearOff_Player1", 3);
-            Lay("Point_5", "BearOff_Player1", 4);
-            Lay("Point_23", "BearOff_Player1", 2);
-            Lay("Point_5", "Point_1", 1);
-            Assert.Equal("BearOff_Player1", pipes.GetDestination_PipesList(1, 3, GameObject.Find(Top("Point_1"))).name);
-            Manager.afterDiceRolled(new[] { 3, 1 });
-            Do("click " + Top("Point_1"));
-            Do("click BearOff_Player1");
-            Do("wait 1.1");
-        } finally {
-            AppController_BackGammon.boardDirection = AppController_BackGammon.CheckerOrientation.AntiClockWise;
-        }
+        NewGame(MULTI, 3, AppController_BackGammon.CheckerOrientation.ClockWise);
+        Pipe_PointsController pipes = GameObject.Find("PipeController").GetComponent<Pipe_PointsController>();
+        pipes.homeBoardPipes_player1 = new List<GameObject>(pipes.all_Pipes).GetRange(0, 6);
+        Lay("Point_12", "BearOff_Player1", 5);
+        Lay("Point_7", "BearOff_Player1", 3);
+        Lay("Point_5", "BearOff_Player1", 4);
+        Lay("Point_23", "BearOff_Player1", 2);
+        Lay("Point_5", "Point_1", 1);
+        Assert.Equal("BearOff_Player1", pipes.GetDestination_PipesList(1, 3, GameObject.Find(Top("Point_1"))).name);
+        Manager.afterDiceRolled(new[] { 3, 1 });
+        Do("click " + Top("Point_1"));
+        Do("click BearOff_Player1");
+        Do("wait 1.1");
         Assert.Contains("dialog WiningDialoge: Congratulation | Player 1 Win!", Scenes.Show());
     }
 
