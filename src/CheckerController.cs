@@ -156,13 +156,6 @@ public class CheckerController : MonoBehaviour {
     List<GameObject> getTopChecker_FeasibleToMove(AppController_BackGammon.PlayerTurn Player, int[] Pr_DiceNoList) {
         topCheckersList_forCurrentPlayer = Pipe_PointsControllerScript.getTopChekcers_OnPipes(Player);
 
-       
-        string _str = string.Empty;
-        foreach (GameObject item in topCheckersList_forCurrentPlayer) {
-            _str += item.name + " - ";
-        }
-        
-
         for (int _checker = topCheckersList_forCurrentPlayer.Count - 1; _checker >= 0; _checker--) {
             if (!IsTopChecker_FeasibleToMove(topCheckersList_forCurrentPlayer[_checker], Pr_DiceNoList, false)) {
                 topCheckersList_forCurrentPlayer.RemoveAt(_checker);
@@ -174,10 +167,8 @@ public class CheckerController : MonoBehaviour {
     }
 
     public void Highlight_Activate_Checkers(List<GameObject> Pr_Checkers) {
-        string _str = string.Empty;
         foreach (GameObject item in Pr_Checkers)
         {
-            _str += item.name + " - ";
             item.GetComponent<Checker>().HighLight_Activate_Checker();
         }
 
@@ -231,9 +222,8 @@ public class CheckerController : MonoBehaviour {
 
     void FindAI_CheckerToMove(GameObject Pr_Checkers)
     {
-        GameObject _checkerForAi = Pr_Checkers;
-        _checkerForAi.GetComponent<Checker>().ClickChecker();
-        
+        Pr_Checkers.GetComponent<Checker>().ClickChecker();
+
         List<GameObject> _destinationPipes = Pipe_PointsControllerScript.GetDestinationPipesList();
 
         GameObject _selectedDestinationPipe = _destinationPipes[Random.Range(0, _destinationPipes.Count)];
@@ -249,11 +239,9 @@ public class CheckerController : MonoBehaviour {
 
     void Highlight_Activate_Checkers(GameObject Pr_Checkers)
     {
-        string _str = string.Empty;
-        _str += Pr_Checkers.name + " - ";
         Pr_Checkers.GetComponent<Checker>().HighLight_Activate_Checker();
 
-        print("HIGHLIGHT & ACTIVATE :: " + _str);
+        print("HIGHLIGHT & ACTIVATE :: " + Pr_Checkers.name + " - ");
 
          
 
@@ -264,10 +252,7 @@ public class CheckerController : MonoBehaviour {
     }
 
     void Offlight_Deactivate_Checkers(List<GameObject> Pr_Checkers) {
-        string _str = string.Empty;
         foreach (GameObject item in Pr_Checkers) {
-            _str += item.name + " - ";
-
             item.GetComponent<Checker>().OffLight_Deactivate_Checker();
         }
     }

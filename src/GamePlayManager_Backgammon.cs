@@ -93,7 +93,7 @@ public class GamePlayManager_Backgammon : MonoBehaviour {
     public void afterDiceRolled(int[] pr_DiceNumbers) {
         CurrentTurn_PlayerDiceNumbers = pr_DiceNumbers;
 
-        print("DICE Combinations :: " + string.Join(" - ", new List<int>(pr_DiceNumbers).ConvertAll(i => i.ToString()).ToArray()));
+        print("DICE Combinations :: " + string.Join(" - ", pr_DiceNumbers));
 
         // Opening roll: PLAYER_1 keeps the turn only with a strictly higher first die, so a tie
         // goes to the other side.
@@ -167,14 +167,11 @@ public class GamePlayManager_Backgammon : MonoBehaviour {
     #endregion
 
     void Init_BoardData() {
-        int[] _checksInstQty = new int[4];
-        int[] _Player1_Points = new int[4];
-        int[] _Player2_Points = new int[4];
+        int[] _checksInstQty;
+        int[] _Player1_Points;
+        int[] _Player2_Points;
 
         DataManager.INSTANCE_DataMnager().GetCheckersInst_Data(AppController_BackGammon.gamePlayMode, AppController_BackGammon.boardDirection, out _Player1_Points, out _Player2_Points, out _checksInstQty);
-
-        string _str = string.Empty;
-        _str = "chec qty--" + _checksInstQty + _Player1_Points + "-----p1" + _Player2_Points + "----pl2---" +  AppController_BackGammon.boardDirection;
 
         for (int _point = 0; _point < 4; _point++) {
             SpwingChecker(_checksInstQty[_point], _Player1_Points[_point], _Player2_Points[_point],

@@ -23,6 +23,4 @@ public class PSActivate : MonoBehaviour
             });
         }
     }
-
-    static System.Action<bool> tx;
 }

@@ -354,12 +354,6 @@ public class Pipe_PointsController : MonoBehaviour
 			Point_Pipes pointPipe = pipe.GetComponent<Point_Pipes>();
 			topCheckersInStack.Add(pointPipe.GetTopChecker());
 		}
-		string checkerStack_orderList = string.Empty;
-		foreach (GameObject checkertop in topCheckersInStack)
-		{
-
-			checkerStack_orderList = checkerStack_orderList + checkertop.name + " - ";
-		}
 		return topCheckersInStack;
 	}
 
@@ -397,22 +391,18 @@ public class Pipe_PointsController : MonoBehaviour
 		// This list is remembered so that Offlight_Deactivate_SelectedPoints can clear exactly
 		// these points later.
 		highlight_Activated_PipePointsList = Pr_Points;
-		string point_ids = string.Empty;
 		foreach (GameObject point in Pr_Points)
 		{
-			point_ids = point_ids + point.transform.GetComponent<Point_Pipes>().Getpipe_Id() + " - ";
 			point.transform.GetComponent<Point_Pipes>().HighLight_Activate_Pointer();
 		}
 	}
 
 	private void Offlight_Deactivate_Points(List<GameObject> Pr_Points)
 	{
-		string point_ids = string.Empty;
 		if (Pr_Points != null)
 		{
 			foreach (GameObject point in Pr_Points)
 			{
-				point_ids = point_ids + point.name + " - ";
 				point.GetComponent<Point_Pipes>().OffLight_Deactivate_Pointer();
 			}
 		}
