@@ -144,10 +144,10 @@ public class Checker : MonoBehaviour
     private void HighLight_Checker()
     {
 
-        transform.GetChild(1).gameObject.SetActive(true);
+        highligter.SetActive(true);
         if (AppController_BackGammon.ShowHep_Promoter == AppController_BackGammon.ShowHelper.ON)
         {
-            transform.GetChild(1).gameObject.GetComponent<Animator>().enabled = true;
+            highligter.GetComponent<Animator>().enabled = true;
         }
     }
 
@@ -345,13 +345,13 @@ public class Checker : MonoBehaviour
         BearOff_Player_2 = GameObject.Find("BearOff_Player2");
         if (PlayerTurn == AppController_BackGammon.PlayerTurn.PLAYER_1)
         {
-            gameObject.GetComponent<Checker>().currentBar = BearOff_Player_1;
+            currentBar = BearOff_Player_1;
         }
         else
         {
-            gameObject.GetComponent<Checker>().currentBar = BearOff_Player_2;
+            currentBar = BearOff_Player_2;
         }
-        transform.parent = gameObject.GetComponent<Checker>().currentBar.transform;
+        transform.parent = currentBar.transform;
     }
     /// <summary>
     /// When the landing point holds a checker with a different tag, that checker is sent to the

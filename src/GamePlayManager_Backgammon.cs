@@ -129,7 +129,7 @@ public class GamePlayManager_Backgammon : MonoBehaviour {
                 Current_Player_Turn = AppController_BackGammon.PlayerTurn.AI;
                 // The computer's dice are rolled here automatically, as there is no one to tap
                 // them.
-                DiceRollObject.GetComponent<RollTheDice_Controller>().RollThe_Dice();
+                diceControllerScript.RollThe_Dice();
             }
         }
         else if (AppController_BackGammon.gamePlayMode == AppController_BackGammon.PlayMode.MULTI_PLAYER) {

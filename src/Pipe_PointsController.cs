@@ -34,7 +34,7 @@ public class Pipe_PointsController : MonoBehaviour
 
         // PLAYER_1 moves up the indices when the board is anticlockwise and down when it is
         // clockwise. The other player always moves the opposite way.
-        if (checker.transform.gameObject.tag == "PLAYER_1")
+        if (checker.tag == "PLAYER_1")
         {
 
             if (AppController_BackGammon.boardDirection == AppController_BackGammon.CheckerOrientation.AntiClockWise)
@@ -115,7 +115,7 @@ public class Pipe_PointsController : MonoBehaviour
     public GameObject GetDestination_PipesList(int Pr_currentPipeId, int Pr_diceNumber, GameObject checker)
     {
         int destPipeNumber = 0;
-        if (checker.transform.gameObject.tag == "PLAYER_1")
+        if (checker.tag == "PLAYER_1")
         {
 
             if (AppController_BackGammon.boardDirection == AppController_BackGammon.CheckerOrientation.AntiClockWise)
@@ -185,7 +185,7 @@ public class Pipe_PointsController : MonoBehaviour
     public GameObject GetDestination_Pipe(int Pr_currentPipeId, int Pr_diceNumber, GameObject checker, bool canBearOff)
     {
         int destPipeNumber = 0;
-        if (checker.transform.gameObject.tag == "PLAYER_1")
+        if (checker.tag == "PLAYER_1")
         {
 
             if (AppController_BackGammon.boardDirection == AppController_BackGammon.CheckerOrientation.AntiClockWise)
@@ -233,7 +233,7 @@ public class Pipe_PointsController : MonoBehaviour
             if (canBearOff)
             {
                 print("Pipe Controller Canbeaoff condition in getdestinationPipe");
-                if (checker.transform.gameObject.tag == "PLAYER_1")
+                if (checker.tag == "PLAYER_1")
                 {
                     return player1BearOffBoard;
                 }
@@ -271,12 +271,12 @@ public class Pipe_PointsController : MonoBehaviour
 				canPlaceChecker = true;
 
 			}
-			else if (Pr_destinationPipe.transform.GetChild(0).gameObject.tag == Pr_topChecker.gameObject.tag)
+			else if (Pr_destinationPipe.transform.GetChild(0).gameObject.tag == Pr_topChecker.tag)
 			{
 				canPlaceChecker = true;
 
 			}
-			else if (Pr_destinationPipe.transform.childCount == 1 && Pr_destinationPipe.transform.GetChild(0).gameObject.tag != Pr_topChecker.gameObject.tag)
+			else if (Pr_destinationPipe.transform.childCount == 1 && Pr_destinationPipe.transform.GetChild(0).gameObject.tag != Pr_topChecker.tag)
 			{
 				canPlaceChecker = true;
 

@@ -139,7 +139,7 @@ public class Point_Pipes : MonoBehaviour
 		GameObject Pr_currentPipe = Pr_checker.transform.parent.gameObject;
 		// Only a source tagged Point_Pipes is popped, so a checker coming from the bar or
 		// elsewhere is simply re-parented.
-		if (Pr_currentPipe.gameObject.tag == "Point_Pipes")
+		if (Pr_currentPipe.tag == "Point_Pipes")
 		{
 			Pr_currentPipe.GetComponent<Point_Pipes>().RemoveTopCheckerFromPipe();
 		}
@@ -164,22 +164,22 @@ public class Point_Pipes : MonoBehaviour
     {
         // With more than five checkers, the top one shows the stack height, in white on PLAYER_1
         // and black otherwise. At five or fewer the label is cleared.
-        if (transform.childCount > 5)
+        if (transform.childCount > checkerNumberIndexOnPipe)
         {
             if (transform.GetChild(transform.childCount - 1).gameObject.tag == "PLAYER_1")
             {
-                transform.GetChild(transform.childCount - 1).transform.GetChild(0).GetComponent<Text>().color = Color.white;
+                transform.GetChild(transform.childCount - 1).GetChild(0).GetComponent<Text>().color = Color.white;
             }
             else
             {
-                transform.GetChild(transform.childCount - 1).transform.GetChild(0).GetComponent<Text>().color = Color.black;
+                transform.GetChild(transform.childCount - 1).GetChild(0).GetComponent<Text>().color = Color.black;
             }
             
-            transform.GetChild(transform.childCount - 1).transform.GetChild(0).GetComponent<Text>().text = transform.childCount.ToString();
+            transform.GetChild(transform.childCount - 1).GetChild(0).GetComponent<Text>().text = transform.childCount.ToString();
         }
         else
         {
-            transform.GetChild(transform.childCount - 1).transform.GetChild(0).GetComponent<Text>().text = string.Empty;
+            transform.GetChild(transform.childCount - 1).GetChild(0).GetComponent<Text>().text = string.Empty;
         }
     }
 

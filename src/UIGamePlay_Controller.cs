@@ -113,7 +113,7 @@ public class UIGamePlay_Controller : MonoBehaviour {
 
 
 		// The text sits on child 1 of child 0. For example, "P1" shows "P1 Win Toss ".
-		PlayerTurnDb.transform.GetChild (0).transform.GetChild (1).GetComponent<Text> ().text = Pr_WinnerString+" Win Toss ";
+		PlayerTurnDb.transform.GetChild (0).GetChild (1).GetComponent<Text> ().text = Pr_WinnerString+" Win Toss ";
 
 		// The method is named by a string, so renaming CloseDB breaks this call without a compile
 		// error.
