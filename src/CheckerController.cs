@@ -143,14 +143,14 @@ public class CheckerController : MonoBehaviour {
     /// as no legal move.
     /// </summary>
     List<GameObject> getKilledChecker_FeasibleToMove(AppController_BackGammon.PlayerTurn Player, int[] Pr_DiceNoList) {
-        List<GameObject> dummyList = new List<GameObject>();
+        List<GameObject> killedCheckerList = new List<GameObject>();
         if (IsTopChecker_FeasibleToMove(GetAll_KilledChecker(Player)[0], Pr_DiceNoList, false))
         {
-            dummyList.Add(GetAll_KilledChecker(Player)[0]);
+            killedCheckerList.Add(GetAll_KilledChecker(Player)[0]);
         }
-        topCheckersList_forCurrentPlayer = dummyList;
+        topCheckersList_forCurrentPlayer = killedCheckerList;
         
-        return dummyList;
+        return killedCheckerList;
     }
 
     List<GameObject> getTopChecker_FeasibleToMove(AppController_BackGammon.PlayerTurn Player, int[] Pr_DiceNoList) {
@@ -220,9 +220,9 @@ public class CheckerController : MonoBehaviour {
         _selectedDestinationPipe.GetComponent<Point_Pipes>().Clicked_Points();
     }
 
-    void FindAI_CheckerToMove(GameObject Pr_Checkers)
+    void FindAI_CheckerToMove(GameObject Pr_Checker)
     {
-        Pr_Checkers.GetComponent<Checker>().ClickChecker();
+        Pr_Checker.GetComponent<Checker>().ClickChecker();
 
         List<GameObject> _destinationPipes = Pipe_PointsControllerScript.GetDestinationPipesList();
 
@@ -237,17 +237,17 @@ public class CheckerController : MonoBehaviour {
         return TopHighLightCheckerList;
     }
 
-    void Highlight_Activate_Checkers(GameObject Pr_Checkers)
+    void Highlight_Activate_Checkers(GameObject Pr_Checker)
     {
-        Pr_Checkers.GetComponent<Checker>().HighLight_Activate_Checker();
+        Pr_Checker.GetComponent<Checker>().HighLight_Activate_Checker();
 
-        print("HIGHLIGHT & ACTIVATE :: " + Pr_Checkers.name + " - ");
+        print("HIGHLIGHT & ACTIVATE :: " + Pr_Checker.name + " - ");
 
          
 
         if (GamePlayManager_Backgammon_Script.GetCurrentPlayerTurn() == AppController_BackGammon.PlayerTurn.AI)
         {
-            FindAI_CheckerToMove(Pr_Checkers);
+            FindAI_CheckerToMove(Pr_Checker);
         }
     }
 
@@ -342,8 +342,8 @@ public class CheckerController : MonoBehaviour {
     {
         if (AppController_BackGammon.isMusic)
         {
-            GameObject newgameobj = GameObject.Find("MySounds");
-            newgameobj.GetComponent<AudioSource>().clip = DialoOpenSound;
+            GameObject myExternalSound = GameObject.Find("MySounds");
+            myExternalSound.GetComponent<AudioSource>().clip = DialoOpenSound;
         }
     }
 }

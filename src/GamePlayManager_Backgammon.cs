@@ -203,12 +203,12 @@ public class GamePlayManager_Backgammon : MonoBehaviour {
     /// </summary>
     public void RemoveDiceNumberUsed(int usedNumber) {
 
-        for (int _checker = 0; _checker < CurrentTurn_PlayerDiceNumbers.Length; _checker++) {
-            if (CurrentTurn_PlayerDiceNumbers[_checker] == usedNumber) {
+        for (int _dice = 0; _dice < CurrentTurn_PlayerDiceNumbers.Length; _dice++) {
+            if (CurrentTurn_PlayerDiceNumbers[_dice] == usedNumber) {
                 diceControllerScript.DisAppearUsedDice(usedNumber);
 
-                for (int _checker1 = _checker; _checker1 < CurrentTurn_PlayerDiceNumbers.Length - 1; _checker1++) {
-                    CurrentTurn_PlayerDiceNumbers[_checker] = CurrentTurn_PlayerDiceNumbers[_checker1 + 1];
+                for (int _dice1 = _dice; _dice1 < CurrentTurn_PlayerDiceNumbers.Length - 1; _dice1++) {
+                    CurrentTurn_PlayerDiceNumbers[_dice] = CurrentTurn_PlayerDiceNumbers[_dice1 + 1];
                 }
 
                 break;
@@ -221,8 +221,8 @@ public class GamePlayManager_Backgammon : MonoBehaviour {
 
         CurrentTurn_PlayerDiceNumbers = new int[_tempDiceNumbers.Length - 1];
 
-        for (int _checker1 = 0; _checker1 < CurrentTurn_PlayerDiceNumbers.Length; _checker1++) {
-            CurrentTurn_PlayerDiceNumbers[_checker1] = _tempDiceNumbers[_checker1];
+        for (int _dice1 = 0; _dice1 < CurrentTurn_PlayerDiceNumbers.Length; _dice1++) {
+            CurrentTurn_PlayerDiceNumbers[_dice1] = _tempDiceNumbers[_dice1];
         }
     }
 

@@ -425,12 +425,12 @@ public class Pipe_PointsController : MonoBehaviour
 		List<GameObject> listAllPipswithChcker = new List<GameObject>();
 		foreach (GameObject pipe in all_Pipes)
 		{
-			Point_Pipes ponitPipe = pipe.GetComponent<Point_Pipes>();
-			if (ponitPipe.GetCheckersStackCount() > 0)
+			Point_Pipes pointPipe = pipe.GetComponent<Point_Pipes>();
+			if (pointPipe.GetCheckersStackCount() > 0)
 			{
 
 				// Any top checker not tagged PLAYER_1 counts for every turn other than Player1.
-				if (ponitPipe.GetTopChecker().tag == "PLAYER_1")
+				if (pointPipe.GetTopChecker().tag == "PLAYER_1")
 				{
 					if (playerTurn == AppController_BackGammon.PlayerTurn.PLAYER_1)
 					{
@@ -519,7 +519,7 @@ public class Pipe_PointsController : MonoBehaviour
 
 	public int GetStartingPointNumber(GameObject pr_Checker)
 	{
-		int destPipeNumber = 0;
+		int startPipeNumber = 0;
 
 		if (pr_Checker.tag == "PLAYER_1")
 		{
@@ -527,11 +527,11 @@ public class Pipe_PointsController : MonoBehaviour
 			if (AppController_BackGammon.boardDirection == AppController_BackGammon.CheckerOrientation.AntiClockWise)
 			{
 
-				destPipeNumber = -1;
+				startPipeNumber = -1;
 			}
 			else
 			{
-				destPipeNumber = 24;
+				startPipeNumber = 24;
 			}
 
 		}
@@ -539,14 +539,14 @@ public class Pipe_PointsController : MonoBehaviour
 		{
 			if (AppController_BackGammon.boardDirection == AppController_BackGammon.CheckerOrientation.AntiClockWise)
 			{
-				destPipeNumber = 24;
+				startPipeNumber = 24;
 			}
 			else
 			{
-				destPipeNumber = -1;
+				startPipeNumber = -1;
 			}
 
 		}
-		return destPipeNumber;
+		return startPipeNumber;
 	}
 }

@@ -136,12 +136,12 @@ public class Point_Pipes : MonoBehaviour
 
 	public void ShiftCheckerOnpipes(GameObject Pr_checker)
 	{
-		GameObject Pr_currentPipe = Pr_checker.transform.parent.gameObject;
+		GameObject currentPipe = Pr_checker.transform.parent.gameObject;
 		// Only a source tagged Point_Pipes is popped, so a checker coming from the bar or
 		// elsewhere is simply re-parented.
-		if (Pr_currentPipe.tag == "Point_Pipes")
+		if (currentPipe.tag == "Point_Pipes")
 		{
-			Pr_currentPipe.GetComponent<Point_Pipes>().RemoveTopCheckerFromPipe();
+			currentPipe.GetComponent<Point_Pipes>().RemoveTopCheckerFromPipe();
 		}
 
 		AddCheckerToPipe(Pr_checker);

@@ -176,11 +176,11 @@ public class RollTheDice_Controller : MonoBehaviour {
 	/// Matches the die value, not a child index. Only the first visible die with that value is
 	/// hidden, so a double of 4 needs four calls.
 	/// </summary>
-	public void DisAppearUsedDice(int usedDiceIndex)
+	public void DisAppearUsedDice(int usedDiceNumber)
 	{
 		for (int i = 0; i < transform.childCount; i++) {
 		
-			if (this.transform.GetChild (i).GetComponent<DiceID> ().diceIDValue == usedDiceIndex) {
+			if (this.transform.GetChild (i).GetComponent<DiceID> ().diceIDValue == usedDiceNumber) {
 			
 				if (this.transform.GetChild (i).gameObject.activeSelf) {
 				

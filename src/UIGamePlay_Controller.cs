@@ -184,13 +184,13 @@ public class UIGamePlay_Controller : MonoBehaviour {
 
 		if(AppController_BackGammon.isMusic)
 		{
-			GameObject Iobj;
+			GameObject myExternalSound;
 
 			// This needs an object named "MySounds" with an AudioSource, active in the scene.
-			Iobj = GameObject.Find ("MySounds");
+			myExternalSound = GameObject.Find ("MySounds");
 
-			Iobj.GetComponent<AudioSource> ().clip = DialoOpenSound;
-			Iobj.GetComponent<AudioSource> ().Play ();
+			myExternalSound.GetComponent<AudioSource> ().clip = DialoOpenSound;
+			myExternalSound.GetComponent<AudioSource> ().Play ();
 
 		}
 	}
